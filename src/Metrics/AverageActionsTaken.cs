@@ -1,0 +1,36 @@
+using System;
+using JalteNia.Assistant.Representation;
+using JalteNia.Assistant.JalteNiaScenario;
+
+namespace JalteNia.Assistant.Metrics
+{
+    public class AverageActionsTaken : SimulatedPlaytraceMetric
+    {
+        public AverageActionsTaken(IGraphStore store)
+            : base(store)
+        {}
+
+        int playthroughLength = 0;
+
+        protected override void OnTreeEdge(InteractionEdge edge)
+        {
+            if (edge.Source.NodeType == InteractionNode.Type.InteractionPoint)
+                playthroughLength++;
+        }
+
+        protected override void OnStartPlaythrough(int playthroughNum)
+        {
+            playthroughLength = 0;
+        }
+
+        protected override void OnCompletePlaythrough(int playthroughNum)
+        {
+            AccumulateMetric(playthroughLength);
+        }
+
+        private void AccumulateMetric(double thisLength)
+        {
+            Result += thisLength / NumPlaythroughs;
+        }
+    }
+}
