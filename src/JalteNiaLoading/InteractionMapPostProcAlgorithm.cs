@@ -36,7 +36,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 		{
 			var endNodes = VisitedGraph.FindEndNodes();
 			var interactionNodes = VisitedGraph.FindEventBasedInteractionNodes();
-			var distanceFromStart = new DijkstraShortestPathAlgorithm<InteractionNode, InteractionEdge>(VisitedGraph.Graph, VisitedGraph.AllEdgesAvailable);
+			var distanceFromStart = new DijkstraShortestPathAlgorithm<InteractionNode, InteractionEdge>(VisitedGraph.Graph, InteractionMapExtensions.AllEdgesAvailable);
 			distanceFromStart.Compute(VisitedGraph.GetStart());
 
 			var sortedNodes = VisitedGraph.Graph.Vertices.OrderByDescending(interactionNode => 
@@ -67,7 +67,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 					continue;
 				node.AssociateWithUnit(node.ID);
 
-				var algorithm = new DijkstraShortestPathAlgorithm<InteractionNode, InteractionEdge>(VisitedGraph.Graph, VisitedGraph.StopAtInteractionPoints);
+				var algorithm = new DijkstraShortestPathAlgorithm<InteractionNode, InteractionEdge>(VisitedGraph.Graph, InteractionMapExtensions.StopAtInteractionPoints);
 				algorithm.TreeEdge += (edge => EdgeReachableFromInteractionPoint(edge, node.ID));
 				algorithm.Compute(node);
 			}

@@ -1,5 +1,5 @@
 using JalteNia.Assistant.Representation;
-using JalteNia.Assistant.JalteNiaTypes.ObjectControl;
+using static JalteNia.Assistant.JalteNiaTypes.ObjectControl;
 using UnityEngine;
 
 namespace JalteNia.Assistant.JalteNiaScenario

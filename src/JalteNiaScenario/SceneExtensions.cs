@@ -1,5 +1,4 @@
 using JalteNia.Assistant.Representation;
-using JalteNia.Assistant.JalteNiaAI;
 
 namespace JalteNia.Assistant.JalteNiaScenario {
     public static class SceneExtensions {
