@@ -115,6 +115,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 			Debug.Log("Loading projects...");
 			
 			string projectDir = Path.Combine(BasePath, projectsPath);
+			projectLoader.ProjectsFolder = projectsPath;
 
 			try
 			{

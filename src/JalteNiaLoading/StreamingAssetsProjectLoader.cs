@@ -109,6 +109,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
                 return loadData.Status;
             }
 
+            loadData.UpdateStatus(LoadStatus.InProgress);
             StartCoroutine(Load(projectName));
 
             return loadData.Status;
@@ -130,6 +131,12 @@ namespace JalteNia.Assistant.JalteNiaLoading
             {
                 if (IsRoot(scene)) { rootFile = scene; }
                 else { nonRootFiles.Add(scene); }
+            }
+
+            if (rootFile == "")
+            {
+                projectData[projectName].NotifyError("No 00_ root scene file in " + GetProjectBasePath(projectName));
+                yield break;
             }
 
             yield return LoadSceneFile(GetScenePath(projectName, rootFile), projectData[projectName]);
@@ -154,6 +161,10 @@ namespace JalteNia.Assistant.JalteNiaLoading
                 yield return null;
                 status = fileLoader.GetStatus(scenePath);
             }
+
+            string sceneName = Path.GetFileName(scenePath);
+            if (IsRoot(sceneName)) { loadData.UpdateRootJson(fileLoader.RetrieveResult(scenePath)); }
+            else { loadData.AddSceneJson(sceneName, fileLoader.RetrieveResult(scenePath)); }
         }
 
         private string GetScenePath(string projectName, string sceneName)

@@ -4,6 +4,7 @@ using QuickGraph.Graphviz.Dot;
 using JalteNia.Assistant.Representation;
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using QuickGraph.Algorithms;
 using QuickGraph.Algorithms.Services;
 
@@ -63,6 +64,9 @@ namespace JalteNia.Assistant.JalteNiaSaving
                 FileNamePrefix,
                 typeof(TGraphOwner).Name,
                 VisitedGraph.ID);
+
+            // QuickGraph quotes every label; an HTML-like label (<...>) must stand unquoted.
+            graphString = Regex.Replace(graphString, "label=\"(<.*?>)\"(?=[,\\]])", "label=$1", RegexOptions.Singleline);
 
             StreamWriter writer = File.CreateText(Path.Combine(FilePath, fileName));
             writer.WriteLine(graphString);

@@ -257,7 +257,8 @@ namespace JalteNia.Assistant.Metrics
         /// <returns></returns>
         protected string DetermineNextScene(ScriptGraph scriptGraph, InteractionNode node)
         {
-            if (!scriptGraph.TryGetVertex(new ScriptNode(node.ID), out ScriptNode scriptNode))
+            string scriptNodeID = node.GetProperty<StringProperty>("start_script_id").Val;
+            if (!scriptGraph.TryGetVertex(new ScriptNode(scriptNodeID), out ScriptNode scriptNode))
             {
                 return null;
             }

@@ -36,7 +36,7 @@ namespace JalteNia.Assistant.UI
 		private ScriptNodeDefCollection scriptNodeDefs = null;
 
 		[SerializeField] private string projectName = null;
-		[SerializeField] private string scriptNodeDefsPath = "ScriptNodeDefs";
+		[SerializeField] private string scriptNodeDefsPath = "Definitions/ScriptNodeDefs";
 		[SerializeField] private string dotExportFilepath = "";
 
 		[SerializeField] private string metricsExportFilepath = "";
