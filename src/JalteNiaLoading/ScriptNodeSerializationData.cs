@@ -19,7 +19,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 		public bool TryGetProperty(string name, out string value)
 		{
 			value = GetProperty(name);
-			return properties.ContainsKey(name);
+			return value != null;
 		}
 
 		/// <summary>
