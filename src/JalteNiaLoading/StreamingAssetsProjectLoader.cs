@@ -163,8 +163,9 @@ namespace JalteNia.Assistant.JalteNiaLoading
             }
 
             string sceneName = Path.GetFileName(scenePath);
-            if (IsRoot(sceneName)) { loadData.UpdateRootJson(fileLoader.RetrieveResult(scenePath)); }
-            else { loadData.AddSceneJson(sceneName, fileLoader.RetrieveResult(scenePath)); }
+            string sceneJson = fileLoader.RetrieveResult(scenePath);
+            if (IsRoot(sceneName)) { loadData.UpdateRootJson(sceneJson); }
+            else { loadData.AddSceneJson(sceneName, sceneJson); }
         }
 
         private string GetScenePath(string projectName, string sceneName)
