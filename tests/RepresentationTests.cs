@@ -33,6 +33,17 @@ namespace JalteNia.Assistant.Tests
         }
 
         [Fact]
+        public void SpacedSubtractionAndDivisionParseIntoOperatorTree()
+        {
+            var comparison = Operands(new ExpressionProperty("condition", "{gold} - {p} / 2 >= 10").Root, OpType.Greater_OR);
+            var difference = Operands(comparison[0], OpType.Subtract);
+            AssertTerminal<VariableProperty>(difference[0], "{gold}");
+            var quotient = Operands(difference[1], OpType.Divide);
+            AssertTerminal<VariableProperty>(quotient[0], "{p}");
+            AssertTerminal<IntProperty>(quotient[1], "2");
+        }
+
+        [Fact]
         public void NegationParsesIntoNegateOperator()
         {
             var comparison = Operands(new ExpressionProperty("condition", "-{debt} < 3").Root, OpType.Less);

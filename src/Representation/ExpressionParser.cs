@@ -75,8 +75,8 @@ namespace JalteNia.Assistant.Representation
         public static Parser<OpType> NotEqual = Operator("!=", OpType.NotEqual);
 
         public static Parser<Operand> HighPrioritySubExpr => Parse.ChainOperator(Power, Operand, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
-        public static Parser<Operand> MidPrioritySubExpr => Parse.ChainOperator(Multiply.XOr(Divide), HighPrioritySubExpr, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
-        public static Parser<Operand> LowPrioritySubExpr => Parse.ChainOperator(Add.XOr(Subtract), MidPrioritySubExpr, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
+        public static Parser<Operand> MidPrioritySubExpr => Parse.ChainOperator(Multiply.Or(Divide), HighPrioritySubExpr, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
+        public static Parser<Operand> LowPrioritySubExpr => Parse.ChainOperator(Add.Or(Subtract), MidPrioritySubExpr, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
         public static Parser<OpType> Comparison =>
             Less_OR.Or(Less)
             .Or(Greater_OR).Or(Greater)
