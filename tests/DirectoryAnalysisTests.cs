@@ -40,6 +40,21 @@ namespace JalteNia.Assistant.Tests
         }
 
         [Fact]
+        public void EmptyOrFailingFolderEndsWithTheErrorAlone()
+        {
+            Analyze(Frames.NewFolder(), Frames.NewFolder());
+            Assert.StartsWith("No projects in ", Assert.Single(errors));
+
+            foreach (var fault in new System.Action<string>[] { Frames.BreakBarn, Frames.LoseBarn })
+            {
+                errors.Clear();
+                Analyze(Frames.NewProjects(("Fine", null), ("Broken", fault)), Frames.NewFolder());
+                Assert.False(finished);
+                Assert.Single(errors);
+            }
+        }
+
+        [Fact]
         public void MissingMetricsFolderEndsWithWriteError()
         {
             Analyze(Frames.Projects, Path.Combine(Frames.NewFolder(), "missing"));

@@ -28,6 +28,37 @@ namespace JalteNia.Assistant.Tests
             Assert.True(done(), "not done after 200 frames");
         }
 
+        /// <summary>
+        /// A new projects folder with a copy of the sample project Orchard under each name, titled
+        /// with that name; change, where given, then edits the copy's folder.
+        /// </summary>
+        public static string NewProjects(params (string Name, Action<string> Change)[] projects)
+        {
+            var folder = NewFolder();
+            foreach (var (name, change) in projects)
+            {
+                var project = Directory.CreateDirectory(Path.Combine(folder, name)).FullName;
+                foreach (var file in Directory.GetFiles(Path.Combine(Projects, "Orchard")))
+                {
+                    File.WriteAllText(Path.Combine(project, Path.GetFileName(file)), File.ReadAllText(file).Replace("Orchard Walk", name));
+                }
+                change?.Invoke(project);
+            }
+            return folder;
+        }
+
+        /// <summary>The barn scene's file is listed but gone: a link to no file.</summary>
+        public static void LoseBarn(string project)
+        {
+            File.Delete(Path.Combine(project, "02_barn.json"));
+            File.CreateSymbolicLink(Path.Combine(project, "02_barn.json"), Path.Combine(project, "gone.json"));
+        }
+
+        public static void BreakBarn(string project)
+        {
+            File.WriteAllText(Path.Combine(project, "02_barn.json"), "{");
+        }
+
         public static string NewFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;

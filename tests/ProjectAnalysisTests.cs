@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using JalteNia.Assistant.Example;
@@ -27,10 +28,10 @@ namespace JalteNia.Assistant.Tests
         readonly List<string> errors = new List<string>();
         bool finished;
 
-        ProjectAnalysisComponent NewAnalyzer(string graphs, string metrics)
+        ProjectAnalysisComponent NewAnalyzer(string graphs, string metrics, string projects = null)
         {
             var analyzer = new GameObject().AddComponent<ProjectAnalysisComponent>();
-            analyzer.ProjectsDirectoryPath = Frames.Projects;
+            analyzer.ProjectsDirectoryPath = projects ?? Frames.Projects;
             analyzer.RepresentationExportPath = graphs;
             analyzer.MetricsExportPath = metrics;
             analyzer.FinishedEventHandler += () => finished = true;
@@ -50,7 +51,16 @@ namespace JalteNia.Assistant.Tests
         public void ProjectGivesDotGraphsAndMetricsRow()
         {
             string graphs = Frames.NewFolder(), metrics = Frames.NewFolder();
-            Analyze(NewAnalyzer(graphs, metrics), "Harbour");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Analyze(NewAnalyzer(graphs, metrics), "Harbour");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             Assert.True(finished);
             Assert.Empty(errors);
@@ -99,6 +109,26 @@ namespace JalteNia.Assistant.Tests
 
             Assert.False(finished);
             Assert.StartsWith("Failed to load project: Nowhere: ", Assert.Single(errors));
+
+            var projects = Frames.NewProjects(("Gone", Frames.LoseBarn), ("Bad", Frames.BreakBarn));
+            foreach (var (project, cause) in new[] { ("Gone", "Could not read "), ("Bad", "Unexpected end") })
+            {
+                errors.Clear();
+                Analyze(NewAnalyzer(Frames.NewFolder(), Frames.NewFolder(), projects), project);
+                Assert.False(finished);
+                Assert.StartsWith("Failed to load project: " + project + ": " + cause, Assert.Single(errors));
+            }
+        }
+
+        [Fact]
+        public void SceneWithoutEdgesIsPlayedThrough()
+        {
+            var projects = Frames.NewProjects(("Still", project => File.WriteAllText(Path.Combine(project, "02_barn.json"),
+                "{ \"scene\": { \"id\": 2, \"name\": \"barn\", \"title\": \"Barn\", \"layoutObjects\": [] }, \"dictNodes\": { \"0\": { \"type\": \"action\", \"next\": -1 } } }")));
+            Analyze(NewAnalyzer(Frames.NewFolder(), Frames.NewFolder(), projects), "Still");
+
+            Assert.Empty(errors);
+            Assert.True(finished);
         }
 
         [Fact]
@@ -167,6 +197,8 @@ namespace JalteNia.Assistant.Tests
             Assert.Equal(InteractionEdge.Type.Indirect, indirect.EdgeType);
             Assert.Same(eventPoint, indirect.Target);
 
+            Assert.Single(map.FindEndNodes());
+
             Assert.Contains(point.ID, point.InteractionUnits);
             Assert.Equal(InteractionNode.Type.Feedback, fog.NodeType);
             Assert.Empty(text.Source.InteractionUnits);
@@ -185,6 +217,35 @@ namespace JalteNia.Assistant.Tests
             metric.Calculate(scenario);
 
             Assert.Equal(0, feedback);
+        }
+
+        static double[] CalculateTwice(IScenarioMetric metric, Scenario scenario)
+        {
+            var results = new List<double>();
+            metric.CalculationFinished += results.Add;
+            metric.Calculate(scenario);
+            metric.Calculate(scenario);
+            return results.ToArray();
+        }
+
+        [Fact]
+        public void EachCalculationFinishesWithItsOwnResult()
+        {
+            var orchardStore = new GraphStore();
+            var orchard = Frames.Load("Orchard", orchardStore);
+            Assert.All(CalculateTwice(new AverageEdgesTraversed(orchardStore), orchard), edges => Assert.Equal(4, edges, 6));
+            Assert.All(CalculateTwice(new EdgesTraversedVariance(orchardStore), orchard), variance => Assert.Equal(0, variance, 6));
+
+            var harbourStore = new GraphStore();
+            var harbour = Frames.Load("Harbour", harbourStore);
+            Assert.Equal(new[] { 0.25, 0.25 }, CalculateTwice(new FeedbackPerChoice(harbourStore), harbour));
+            Assert.All(CalculateTwice(new ActionsTakenVariance(harbourStore), harbour), variance => Assert.InRange(variance, 0, 1));
+
+            var store = new GraphStore();
+            var sceneGraph = new SceneGraph();
+            sceneGraph.SetID(new GraphID(0));
+            store.AddOwner(sceneGraph);
+            Assert.Equal(new[] { 0.0, 0.0 }, CalculateTwice(new AverageScriptNodesMetric(store), new Scenario { ID = "empty", SceneGraph = sceneGraph.ID }));
         }
 
         [Fact]

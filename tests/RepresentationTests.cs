@@ -58,6 +58,18 @@ namespace JalteNia.Assistant.Tests
             AssertTerminal<StringExpressionProperty>(root, "Hello {name}, welcome aboard");
         }
 
+        [Fact]
+        public void ScriptGraphCopiesIntoNodeGraph()
+        {
+            var store = new GraphStore();
+            var script = Frames.Load("Harbour", store).GetSceneGraph(store).Root.GetScriptGraph(store);
+
+            var nodes = script.ToNodeGraph();
+
+            Assert.Equal(script.Graph.VertexCount, nodes.VertexCount);
+            Assert.Equal(script.Graph.EdgeCount, nodes.EdgeCount);
+        }
+
         static ScriptNode Node(string type, params IProperty[] properties)
         {
             var node = new ScriptNode("1") { Type = type };

@@ -68,6 +68,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 			// got any projects to load?
 			if( loadStatuses.Count == 0 )
 			{
+				OnError("No projects in " + Path.Combine(BasePath, projectsPath));
 				return;
 			}
 
@@ -96,7 +97,8 @@ namespace JalteNia.Assistant.JalteNiaLoading
 				}
 			}
 
-			if( allDone )
+			// an error above has already ended the run
+			if( allDone && !isIdle )
 			{
 				OnComplete();
 			}

@@ -267,6 +267,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 				break;
 				case "end":
 				interactionNode = this.InitAndAdd(InteractionNode.Type.End, scriptNode);
+				this.RegisterSingleNode(scriptNode, interactionNode);
 				break;
 				case "action":
 				if (scriptNode.ID.Equals("0"))

@@ -86,14 +86,30 @@ namespace JalteNia.Assistant.JalteNiaLoading
             string jsonData = "";
             if (filePath.Contains("://"))
             {
-                var request = UnityWebRequest.Get(filePath);
-                yield return request.SendWebRequest();
+                using (var request = UnityWebRequest.Get(filePath))
+                {
+                    yield return request.SendWebRequest();
 
-                jsonData = request.downloadHandler.text;
+                    if (request.result != UnityWebRequest.Result.Success)
+                    {
+                        results[fileName].UpdateStatus(LoadStatus.Error);
+                        yield break;
+                    }
+
+                    jsonData = request.downloadHandler.text;
+                }
             }
             else
             {
-                jsonData = File.ReadAllText(filePath);
+                try
+                {
+                    jsonData = File.ReadAllText(filePath);
+                }
+                catch (System.Exception)
+                {
+                    results[fileName].UpdateStatus(LoadStatus.Error);
+                    yield break;
+                }
             }
             results[fileName].OnResult(jsonData);
         }

@@ -145,7 +145,10 @@ namespace JalteNia.Assistant.JalteNiaLoading
                 yield return LoadSceneFile(GetScenePath(projectName, scene), projectData[projectName]);
             }
 
-            projectData[projectName].UpdateStatus(LoadStatus.Loaded);
+            if (projectData[projectName].Status.Status == LoadStatus.InProgress)
+            {
+                projectData[projectName].UpdateStatus(LoadStatus.Loaded);
+            }
         }
 
         private bool IsRoot(string sceneName)
@@ -156,10 +159,16 @@ namespace JalteNia.Assistant.JalteNiaLoading
         private IEnumerator LoadSceneFile(string scenePath, ProjectLoadData loadData)
         {
             LoadStatus status = fileLoader.Load(scenePath);
-            while (status != LoadStatus.Loaded)
+            while (status == LoadStatus.InProgress)
             {
                 yield return null;
                 status = fileLoader.GetStatus(scenePath);
+            }
+
+            if (status == LoadStatus.Error)
+            {
+                loadData.NotifyError("Could not read " + scenePath);
+                yield break;
             }
 
             string sceneName = Path.GetFileName(scenePath);
@@ -188,10 +197,15 @@ namespace JalteNia.Assistant.JalteNiaLoading
             if (Application.streamingAssetsPath.Contains("://"))
             {
                 var status = fileLoader.Load(filePath);
-                while (status != LoadStatus.Loaded)
+                while (status == LoadStatus.InProgress)
                 {
                     yield return null;
                     status = fileLoader.GetStatus(filePath);
+                }
+
+                if (status == LoadStatus.Error)
+                {
+                    yield break;
                 }
 
                 var dirIndexString = fileLoader.RetrieveResult(filePath);

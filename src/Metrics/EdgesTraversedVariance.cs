@@ -46,6 +46,7 @@ namespace JalteNia.Assistant.Metrics
                 Result = totalVariance / (NumPlaythroughs - 1);
 
             playthroughLengths.Clear();
+            avgPlaythroughLength = 0;
             base.OnCalculationFinished();
         }
     }

@@ -23,5 +23,11 @@ namespace JalteNia.Assistant.Metrics
             if(edge.Source.NodeType == InteractionNode.Type.InteractionPoint)
                 visitedActions.Add(edge);
         }
+
+        protected override void OnCalculationFinished()
+        {
+            base.OnCalculationFinished();
+            visitedActions.Clear();
+        }
     }
 }

@@ -2,6 +2,7 @@ using JalteNia.Assistant.Representation;
 using JalteNia.Assistant.JalteNiaScenario;
 using UnityEngine.Assertions;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -40,7 +41,7 @@ namespace JalteNia.Assistant.Metrics
                     double result;
                     if(!metrics.Value.TryGetValue(resultType, out result))
                         continue;
-                    fileText.AppendFormat("{0},", result);
+                    fileText.AppendFormat(CultureInfo.InvariantCulture, "{0},", result);
                 }
                 fileText.AppendLine();
             }

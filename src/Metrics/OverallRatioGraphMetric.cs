@@ -26,7 +26,9 @@ namespace JalteNia.Assistant.Metrics
                 denominatorValue = 1;
             }
 
-            return total / denominatorValue;
+            double result = total / denominatorValue;
+            denominatorValue = 0;
+            return result;
         }
     }
 }

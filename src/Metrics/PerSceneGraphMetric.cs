@@ -30,6 +30,11 @@ namespace JalteNia.Assistant.Metrics
             metricValue = 0;
             SceneGraph graph = scenario.GetSceneGraph(graphStore);
             this.numGraphs = graph.NumScenes;
+            if (numGraphs == 0)
+            {
+                // No scene will accumulate a value, so the empty total is reported at once.
+                OnCalculationFinished(0);
+            }
             foreach (Scene scene in graph.GetScenes())
             {
                 T sceneGraph = GetGraph(scene);

@@ -69,6 +69,7 @@ namespace JalteNia.Assistant.Metrics
                 }
             }
 
+            actionsAcrossSessions.Clear();
             base.OnCalculationFinished();
         }
     }

@@ -108,6 +108,7 @@ namespace JalteNia.Assistant.Metrics
         /// <param name="scenario"></param>
         public void Calculate(Scenario scenario)
         {
+            Result = 0;
             for (int i = 0; i < NumPlaythroughs; i++)
             {
                 OnStartPlaythrough(i);
@@ -205,7 +206,7 @@ namespace JalteNia.Assistant.Metrics
         /// <returns></returns>
         private InteractionMap AddRandomEventNodeEdges(InteractionMap graph)
         {
-            int maxIdSoFar = graph.Graph.Edges.Select((edge) => edge.ID).Max();
+            int maxIdSoFar = graph.Graph.Edges.Select((edge) => edge.ID).DefaultIfEmpty().Max();
 
             IEdgeIDGenerator<InteractionNode, InteractionEdge> generator =
                 new SequentialEdgeIDGenerator<InteractionNode, InteractionEdge>(maxIdSoFar + 1);

@@ -74,7 +74,7 @@ namespace JalteNia.Assistant.Representation
         public static Parser<OpType> Less_OR = Operator("<=", OpType.Less_OR);
         public static Parser<OpType> NotEqual = Operator("!=", OpType.NotEqual);
 
-        public static Parser<Operand> HighPrioritySubExpr => Parse.ChainOperator(Power, Operand, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
+        public static Parser<Operand> HighPrioritySubExpr => Parse.ChainRightOperator(Power, Operand, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
         public static Parser<Operand> MidPrioritySubExpr => Parse.ChainOperator(Multiply.Or(Divide), HighPrioritySubExpr, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
         public static Parser<Operand> LowPrioritySubExpr => Parse.ChainOperator(Add.Or(Subtract), MidPrioritySubExpr, (opType, left, right) => new OperatorOperand(new BinaryOperator(left, opType, right)));
         public static Parser<OpType> Comparison =>

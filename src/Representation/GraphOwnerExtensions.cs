@@ -1,3 +1,4 @@
+using System.Linq;
 using QuickGraph;
 using JalteNia.Assistant.Representation;
 using UnityEngine;
@@ -9,7 +10,11 @@ namespace JalteNia.Assistant.Representation
         public static IMutableBidirectionalGraph<IGraphNode, IEdge<IGraphNode>> ToNodeGraph<T>(this IGraphOwner<T, IEdge<T>> owner)
             where T:IGraphNode
         {
-            return (IMutableBidirectionalGraph<IGraphNode, IEdge<IGraphNode>>)owner.Graph;
+            // A graph of a node class is no graph of the node interface, so its nodes and edges are copied.
+            var graph = new BidirectionalGraph<IGraphNode, IEdge<IGraphNode>>();
+            graph.AddVertexRange(owner.Graph.Vertices.Cast<IGraphNode>());
+            graph.AddEdgeRange(owner.Graph.Edges.Select(edge => (IEdge<IGraphNode>)new Edge<IGraphNode>(edge.Source, edge.Target)));
+            return graph;
         }
 
         public static TVertex GetOrAddVertex<TVertex, TEdge>(this IGraphOwner<TVertex, TEdge> owner, TVertex vertex)

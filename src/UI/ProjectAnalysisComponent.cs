@@ -190,6 +190,10 @@ namespace JalteNia.Assistant.UI
 			} catch (Exception e)
 			{
 				Debug.LogException(e);
+				// Export and metrics would read no scenario or the last run's, so the run ends here.
+				isIdle = true;
+				NotifyError ("Failed to load project: " + project + ": " + e.Message);
+				return;
 			}
 
 			Debug.Log ("Loaded:" + project);
@@ -209,7 +213,16 @@ namespace JalteNia.Assistant.UI
 			}
 
 
-			AnalyzeMetrics ();
+			try
+			{
+				AnalyzeMetrics ();
+			}
+			catch (Exception e)
+			{
+				// Freed here too, or Update would run OnLoaded again on every frame.
+				isIdle = true;
+				NotifyError ("Could not compute metrics: " + e.Message);
+			}
 		}
 			
 

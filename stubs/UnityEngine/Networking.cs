@@ -1,5 +1,6 @@
 // Stands in for the Unity engine's UnityEngine.Networking: a web request that reads its URL (a
-// file or an http address) in the background and is done when the text has arrived.
+// file or an http address) in the background and is done when the text has arrived or the read
+// has failed; its result tells which.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -16,8 +17,10 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
+        public enum Result { InProgress, Success, ConnectionError }
+
         private readonly string url;
 
         private UnityWebRequest(string url)
@@ -26,6 +29,8 @@ namespace UnityEngine.Networking
         }
 
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+
+        public Result result { get; private set; } = Result.InProgress;
 
         public static UnityWebRequest Get(string uri)
         {
@@ -40,14 +45,20 @@ namespace UnityEngine.Networking
                 try
                 {
                     downloadHandler.text = await Read(new Uri(url));
+                    result = Result.Success;
                 }
                 catch (Exception e)
                 {
                     Debug.LogException(e);
+                    result = Result.ConnectionError;
                 }
                 operation.isDone = true;
             });
             return operation;
+        }
+
+        public void Dispose()
+        {
         }
 
         private static async Task<string> Read(Uri uri)
