@@ -31,7 +31,7 @@ namespace JalteNia.Assistant.JalteNiaLoading{
 
 			ScriptToInteractionMapAlgorithm algo = new ScriptToInteractionMapAlgorithm(
 					metaInteractionMap, scriptGraph,
-					(IEdgeIDGenerator<InteractionNode, InteractionEdge>) null, (IObjectIDGenerator<InteractionNode>) null);
+					null, null);
 			algo.Compute();
 
 			return metaInteractionMap;

@@ -121,7 +121,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 			EdgeFactory<InteractionNode, InteractionEdge> factory =
 				new EdgeFactory<InteractionNode, InteractionEdge>(CreateEdge);
 
-			((BidirectionalGraph<InteractionNode, InteractionEdge>)(object)this.ResultMap.Graph).MergeVertex(node, factory);
+			((BidirectionalGraph<InteractionNode, InteractionEdge>)this.ResultMap.Graph).MergeVertex(node, factory);
 		}
 
 		private InteractionEdge CreateEdge(InteractionNode first, InteractionNode second)
@@ -353,8 +353,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 
 		private void GenerateVertexID(InteractionNode vertex)
 		{
-			string id = this.nodeIDGen.GenerateID(vertex);
-			vertex.ID = id;
+			vertex.ID = this.nodeIDGen.GenerateID(vertex);
 		}
 
 		private void FillPropertiesFromScript(InteractionNode newNode, ScriptNode scriptNode)
@@ -365,8 +364,7 @@ namespace JalteNia.Assistant.JalteNiaLoading
 
 		private int GenerateEdgeID(InteractionEdge edge)
 		{
-			int id = this.edgeIDGen.GenerateID(edge);
-			return id;
+			return this.edgeIDGen.GenerateID(edge);
 		}
 
 		#endregion
