@@ -29,7 +29,7 @@ namespace JalteNia.Assistant.Metrics
         protected override void OnCompletePlaythrough(int playthroughNum)
         {
             playthroughLengths.Add(thisPlaythroughLength);
-            avgPlaythroughLength += (double)thisPlaythroughLength / (double)NumPlaythroughs;
+            avgPlaythroughLength += (double)thisPlaythroughLength / NumPlaythroughs;
         }
 
         protected override void OnCalculationFinished()

@@ -48,7 +48,7 @@ namespace JalteNia.Assistant.Metrics
                 // A playthrough with zero actions should have an average of zero actions in the OnCalculationFinished step.
                 AccumulateMetric(0);
             else
-                AccumulateMetric((double)uniqueChoicesAtEachPoint / numActionTurns);
+                AccumulateMetric(uniqueChoicesAtEachPoint / numActionTurns);
         }
 
         private void AccumulateMetric(double metricValue)

@@ -46,9 +46,7 @@ namespace JalteNia.Assistant.Metrics
                 fileText.AppendLine();
             }
 
-            string finalString = fileText.ToString();
-
-            Write(path, finalString);
+            Write(path, fileText.ToString());
         }
 
         private void Write(string path, string finalString)

@@ -195,8 +195,7 @@ namespace JalteNia.Assistant.Metrics
         {
             InteractionMap clone = graph.Clone();
             
-            InteractionMap withNewEdges = AddRandomEventNodeEdges(clone);
-            return withNewEdges;
+            return AddRandomEventNodeEdges(clone);
         }
 
         /// <summary>
@@ -294,8 +293,7 @@ namespace JalteNia.Assistant.Metrics
         /// <returns></returns>
         protected virtual string OnEndVertex(Scene scene, InteractionNode node)
         {
-            string nextSceneName = DetermineNextScene(scene.GetScriptGraph(Store), node);
-            return nextSceneName;
+            return DetermineNextScene(scene.GetScriptGraph(Store), node);
         }
 
         /// <summary>
