@@ -255,15 +255,15 @@ namespace JalteNia.Assistant.UI
 			foreach (Scene scene in sceneGraph.GetScenes()) {
 
 				//Layout/Interaction map
-				InteractionMap im = scene.GetInteractionMap (graphStore);
-				var imExporter = new InteractionMapToDotExporter (dotExportFilepath, filename, im);
-				imExporter.Compute ();
+				InteractionMap interactionMap = scene.GetInteractionMap (graphStore);
+				var interactionMapExporter = new InteractionMapToDotExporter (dotExportFilepath, filename, interactionMap);
+				interactionMapExporter.Compute ();
 
 
 				//Script graph
-				ScriptGraph ss = scene.GetScriptGraph (graphStore);
-				var ssExporter = new ScriptGraphToDotExporter (dotExportFilepath, filename, ss);
-				ssExporter.Compute ();
+				ScriptGraph scriptGraph = scene.GetScriptGraph (graphStore);
+				var scriptGraphExporter = new ScriptGraphToDotExporter (dotExportFilepath, filename, scriptGraph);
+				scriptGraphExporter.Compute ();
 			}
 		}
 
