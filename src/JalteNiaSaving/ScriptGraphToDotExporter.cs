@@ -74,7 +74,7 @@ namespace JalteNia.Assistant.JalteNiaSaving
                         }
                 }
 
-                string propStr = item.Val.ToString().Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;").Replace(">", "&gt;");
+                string propStr = item.Val.Replace("&", "&amp;").Replace("\"", "&quot;").Replace("<", "&lt;").Replace(">", "&gt;");
                 builder.Append(string.Format("{0}: {1} <BR/>", item.ID, propStr));
             }
             return builder.ToString();

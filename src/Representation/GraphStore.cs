@@ -20,7 +20,7 @@ namespace JalteNia.Assistant.Representation
             if (graphCollection == null)
             {
                 graphCollection = new GraphCollection<TVertex, TEdge>();
-                services.AddService((graphCollection.GetType()), graphCollection);
+                services.AddService(graphCollection.GetType(), graphCollection);
             }
 
             if (graphCollection.Contains(graphOwner.ID))

@@ -124,8 +124,7 @@ namespace JalteNia.Assistant.UI
 			analyzer = new MultiScenarioMetricsAnalyzer (
 				delegate 
 				{
-					var metrics = InitMetrics();
-					return metrics;
+					return InitMetrics();
 				} );
 
 			analyzer.Finished += OnAnalysisFinished;
