@@ -13,7 +13,7 @@ namespace JalteNia.Assistant.Representation
             // A graph of a node class is no graph of the node interface, so its nodes and edges are copied.
             var graph = new BidirectionalGraph<IGraphNode, IEdge<IGraphNode>>();
             graph.AddVertexRange(owner.Graph.Vertices.Cast<IGraphNode>());
-            graph.AddEdgeRange(owner.Graph.Edges.Select(edge => (IEdge<IGraphNode>)new Edge<IGraphNode>(edge.Source, edge.Target)));
+            graph.AddEdgeRange(owner.Graph.Edges.Select(edge => new Edge<IGraphNode>(edge.Source, edge.Target)));
             return graph;
         }
 
